@@ -186,9 +186,13 @@ namespace Mivolix.Action.Dropbox
                                                                 AccessLevel.Full);
 
             //進行檔案上傳
-            for (int i = 0; i < _sendFiles.Count; i++)
+            for (int i = 0; i < _sendFiles.Count && !_shouldCancel; i++)
             {
                 Upload(_sendFiles[i]);
+                if (ProgressChanged != null)
+                {
+                    ProgressChanged(this, new ProgressChangedEventArgs((i + 1) * 100 / _sendFiles.Count, _sendFiles[i]));
+                }
             }
         }
 
