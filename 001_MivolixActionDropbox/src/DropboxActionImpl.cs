@@ -154,6 +154,10 @@ namespace Mivolix.Action.Dropbox
 
                     Entry newFile = dropbox.UploadFile(new FileResource(file.FileName), dropboxPath);
                 }
+                else
+                {
+                    throw new UnauthorizedAccessException();
+                }
             }
             catch (WebException ex)
             {

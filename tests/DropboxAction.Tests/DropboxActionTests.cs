@@ -88,7 +88,8 @@ namespace DropboxAction.Tests
         [Fact]
         public void DoActionFailsOnAMissingFileAndSendsNothingWithoutAToken()
         {
-            ActionWith("", "", "a.txt").DoAction();
+            var unauthorized = Assert.Throws<ActionException>(() => ActionWith("", "", "a.txt").DoAction());
+            Assert.StartsWith("上傳檔案失敗!", unauthorized.Message);
             Assert.False(Directory.Exists(dropboxDir));
 
             var failing = ActionWith("token", "", "missing.txt");
