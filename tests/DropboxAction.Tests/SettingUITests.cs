@@ -63,6 +63,9 @@ namespace DropboxAction.Tests
                 Assert.Equal("tok", selected.Token);
                 Assert.Equal("sec", selected.TokenSecret);
                 Assert.Equal("Docs", selected.Folder);
+
+                browser._currentAction = new DropboxActionImpl { Token = "edited" };
+                Assert.Equal("edited", ((DropboxActionImpl)browser.SelectedAction).Token);
             }
         }
     }

@@ -147,6 +147,7 @@ namespace DropboxActionUI2
                 action.Id = this._currentAction.Id;
                 action.Name = this._currentAction.Name;
                 action.UserName = this._currentAction.UserName;
+                action.Token = this._currentAction.Token;
                 action.TokenSecret = this._currentAction.TokenSecret;
             }
 
