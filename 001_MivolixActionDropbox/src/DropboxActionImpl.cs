@@ -198,6 +198,8 @@ namespace Mivolix.Action.Dropbox
                     ProgressChanged(this, new ProgressChangedEventArgs((i + 1) * 100 / _sendFiles.Count, _sendFiles[i]));
                 }
             }
+
+            _sendFiles.Clear();
         }
 
         /// <summary>
