@@ -28,11 +28,11 @@ namespace DropboxActionUI2
         {
             control = new DropboxSettingControl();
             // Forwards the panel's change notices so hosts see this object as the sender.
-            control.SettingsValueChanged += webDAVSetingChanged;
+            control.SettingsValueChanged += ControlSettingsValueChanged;
             return control;
         }
 
-        private void webDAVSetingChanged(object sender, EventArgs e)
+        private void ControlSettingsValueChanged(object sender, EventArgs e)
         {
             if (this.SettingValueChanged != null)
             {
