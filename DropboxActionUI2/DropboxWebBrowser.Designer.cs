@@ -1,16 +1,8 @@
 namespace DropboxActionUI2
 {
     using System;
-    using System.CodeDom.Compiler;
     using System.ComponentModel;
     using System.Drawing;
-    using System.Net.Mail;
-    using System.Runtime.CompilerServices;
-    using System.Runtime.Versioning;
-    using System.Security.Cryptography;
-    using System.Security.Cryptography.X509Certificates;
-    using Mivolix.Action.Dropbox;
-    using Spring.Social.Dropbox.Connect;
 
     /// <summary>
     /// Dropbox web browser.

@@ -1,12 +1,8 @@
 namespace DropboxActionUI2
 {
     using System;
-    using System.CodeDom.Compiler;
     using System.Net;
     using System.Net.Mail;
-    using System.Runtime.CompilerServices;
-    using System.Security.Cryptography;
-    using System.Security.Cryptography.X509Certificates;
     using System.Windows.Forms;
     using Mivolix.Action.Dropbox;
     using Spring.Social.Dropbox.Api;
