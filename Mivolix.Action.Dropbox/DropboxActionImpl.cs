@@ -111,7 +111,7 @@ namespace Mivolix.Action.Dropbox
         {
             if (writer == null) return;
 
-            writer.WriteElementString(@"Version", (@"1.0"));
+            writer.WriteElementString(@"Version", @"1.0");
             writer.WriteElementString(@"Name", Name);
             writer.WriteElementString(@"DestinationURI", DestinationUri.ToString());
             writer.WriteElementString(@"UserName", UserName.ToString());
@@ -150,9 +150,9 @@ namespace Mivolix.Action.Dropbox
                 {
                     string dropboxPath = Folder != string.Empty
                                              ? string.Format(@"{0}/{1}", Folder, Path.GetFileName(file.FileName))
-                                             : string.Format(@"{0}", Path.GetFileName(file.FileName));
+                                             : Path.GetFileName(file.FileName);
 
-                    Entry newFile = dropbox.UploadFile(new FileResource(file.FileName), dropboxPath);
+                    dropbox.UploadFile(new FileResource(file.FileName), dropboxPath);
                 }
                 else
                 {
