@@ -1,7 +1,6 @@
 namespace DropboxActionUI2
 {
     using System;
-    using System.Net;
     using System.Net.Mail;
     using System.Windows.Forms;
     using Mivolix.Action.Dropbox;
@@ -80,8 +79,6 @@ namespace DropboxActionUI2
                 {
                     this.Token = accessToken.Value;
                     this.TokenSecret = accessToken.Secret;
-                    WebClient client = new WebClient();
-                    client.Headers["Authorization"] = "Bearer " + accessToken;
                     // The API is built from the new token pair, so the profile read belongs to the
                     // account that just signed in.
                     IDropbox service = this.dropboxServiceProvider.GetApi(accessToken.Value, accessToken.Secret);
@@ -92,7 +89,7 @@ namespace DropboxActionUI2
 
                     // Logging out clears the browser session, so the next sign-in has to ask for
                     // credentials again.
-                    this.webBrowser.Navigate(new Uri("https://www.dropbox.com/logout").ToString());
+                    this.webBrowser.Navigate("https://www.dropbox.com/logout");
                     this.Close();
                 }
             }
@@ -107,7 +104,7 @@ namespace DropboxActionUI2
         {
             // Logging out first keeps an earlier browser session from being reused for this
             // authorization.
-            this.webBrowser.Navigate(new Uri("https://www.dropbox.com/logout").ToString());
+            this.webBrowser.Navigate("https://www.dropbox.com/logout");
             this.dropboxServiceProvider = new DropboxServiceProvider(CONSUMER_KEY, CONSUMER_SECRET, AccessLevel.AppFolder);
             // The request token is kept in a field because the exchange in WebBrowserNavigated
             // needs it later.

@@ -132,7 +132,6 @@ namespace DropboxActionUI2
             // which the sign-in fills.
             if (null == this._currentAction)
             {
-                action.Token = this.Token;
                 action.Folder = this.Folder;
                 action.Name = string.Empty;
                 action.UserName = this.UserName;
