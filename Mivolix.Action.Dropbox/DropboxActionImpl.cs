@@ -177,7 +177,7 @@ namespace Mivolix.Action.Dropbox
         #region IAction Members
 
         /// <summary>
-        /// Perofrm Action, here is to Upload to Dropbox
+        /// Perform Action, here is to Upload to Dropbox
         /// </summary>
         public void DoAction()
         {
@@ -212,7 +212,7 @@ namespace Mivolix.Action.Dropbox
         }
 
         /// <summary>
-        /// Sets the value of parameters in DropboxMailAction
+        /// Sets the value of parameters in DropboxActionImpl
         /// </summary>
         /// <param name="name">The name of parameter.</param>
         /// <param name="value">The value for parameter..</param>
@@ -223,7 +223,7 @@ namespace Mivolix.Action.Dropbox
         }
 
         /// <summary>
-        /// Cancel executing DropboxMailAction
+        /// Cancel executing DropboxActionImpl
         /// </summary>
         /// <returns></returns>
         public bool Cancel()
